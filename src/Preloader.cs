@@ -1,0 +1,20 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Preloader : MonoBehaviour
+{
+    void Start()
+    {
+        // Keeps the screen awake for the whole session, then waits one second before the main menu
+        // loads.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        StartCoroutine(LoadManiMenu());
+    }
+
+    IEnumerator LoadManiMenu()
+    {
+        yield return new WaitForSeconds(1f);
+        SceneManager.LoadScene("MainMenu");
+    }
+}
