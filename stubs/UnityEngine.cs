@@ -238,9 +238,9 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(IEnumerator routine)
+        public void StopAllCoroutines()
         {
-            Engine.coroutines.RemoveAll(coroutine => coroutine.routine == routine);
+            Engine.coroutines.RemoveAll(coroutine => coroutine.owner == this);
         }
 
         /// <summary>

@@ -205,8 +205,11 @@ public class JobTests : Play
         Do("LevelSelectionManager._LevelButton 3");
         Assert.True(Shown("NextButton"));
         Assert.Equal("1", Text("MissionInfoText"));
-        Engine.Wait(1.5f);
-        Assert.Equal("10个敌人正在接近你，小心。", Text("MissionInfoText"));
+        // Picked again while the first briefing still types: only the new one shows.
+        Engine.Wait(0.1f);
+        Do("LevelSelectionManager._LevelButton 2");
+        Engine.Wait(2);
+        Assert.Equal("6个敌人正在接近你，小心。", Text("MissionInfoText"));
 
         Do("LevelSelectionManager._BackToModeSelectionButton");
         OnlyShown("ModeSelectionPanel");
