@@ -293,7 +293,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float step = 0.02f;
+        const float step = 0.02f;
 
         public static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
