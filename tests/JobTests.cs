@@ -113,13 +113,14 @@ public class JobTests : Play
         PlayerPrefs.SetInt("PLAYERDEATH", 2);
         PlayerPrefs.SetInt("TOTALHEADSHOTS", 3);
         PlayerPrefs.SetInt("GUNSBOUGHT", 1);
+        PlayerPrefs.SetInt("ITEMSBOUGHT", 4);
         Load("MainMenu");
         Do("MainMenuManager._ProfileButton");
         Do("PlayerProfile._SetPlayerName Ann Lee");
         Do("MainMenuManager._BackToMainMenu");
         Do("MainMenuManager._ProfileButton");
         Assert.Equal("Ann Lee", Go("NameInputField").GetComponent<InputField>().text);
-        Assert.Equal(new[] { "7", "2", "3", "1" }, new[] { "KillsText", "DeathsText", "HeadShotsText", "GunsBoughtText" }.Select(Text));
+        Assert.Equal(new[] { "7", "2", "3", "1", "4" }, new[] { "KillsText", "DeathsText", "HeadShotsText", "GunsBoughtText", "ItemsBoughtText" }.Select(Text));
     }
 
     [Fact]
