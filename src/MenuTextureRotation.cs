@@ -23,7 +23,7 @@ public class MenuTextureRotation : MonoBehaviour
         }
         if (gameObject.name.Contains("2"))
         {
-            rend.material.SetTextureOffset("_MainTex", new Vector2(0, -offset));
+            rend.material.SetTextureOffset("_MainTex", new Vector2(gameObject.name.Contains("1") ? offset : 0, -offset));
         }
     }
 }
