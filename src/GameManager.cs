@@ -449,7 +449,7 @@ public class GameManager : MonoBehaviour
     {
         if (!isShieldOn && PlayerPrefs.GetInt("SHIELDCOUNT")>0)
         {
-             AndroidTool.single.CallAdEvent(AndroidToolEnum.video,Suceess);
+             AndroidTool.single.CallAdEvent(AndroidToolEnum.video,Success);
            
         }
         else if(PlayerPrefs.GetInt("SHIELDCOUNT")<=0){
@@ -460,7 +460,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Called as the ad callback: fills the shield to 100 and spends one stored shield.
     /// </summary>
-    public void Suceess(){
+    public void Success(){
                 isShieldOn = true;
                 fpsPlayer.GetComponent<FPSPlayer>().shieldPoints = 100;
                 shieldHalthFillImage.fillAmount = 1;

@@ -9,10 +9,10 @@ public class Preloader : MonoBehaviour
         // Keeps the screen awake for the whole session, then waits one second before the main menu
         // loads.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        StartCoroutine(LoadManiMenu());
+        StartCoroutine(LoadMainMenu());
     }
 
-    IEnumerator LoadManiMenu()
+    IEnumerator LoadMainMenu()
     {
         yield return new WaitForSeconds(1f);
         SceneManager.LoadScene("MainMenu");
