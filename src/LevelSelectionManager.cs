@@ -179,7 +179,7 @@ public class LevelSelectionManager : MonoBehaviour {
 		else {
 			// Remembered so the ad callback knows which level to unlock.
 			nowIndex = index;
-            AndroidTool.single.CallAdEvent(AndroidToolEnum.video,LockLevel);
+            AndroidTool.single.CallAdEvent(AndroidToolEnum.video,UnlockLevel);
             nextButton.SetActive (false);
 		}
 	}
@@ -187,7 +187,7 @@ public class LevelSelectionManager : MonoBehaviour {
 	/// Ad callback that unlocks the stored level and hides the lock child (index 1) of its button
 	/// in the matching ten-level panel.
 	/// </summary>
-	public void LockLevel(){
+	public void UnlockLevel(){
 				PlayerPrefs.SetInt ("LEVEL-"+nowIndex, 1);
             if(nowIndex<=10 && nowIndex!=1){
 			    level1_10Panel.transform.GetChild (nowIndex - 1).transform.GetChild (1).gameObject.SetActive (false);
